@@ -1,0 +1,66 @@
+using UnityEngine;
+
+/// <summary>
+/// Turns newly begun touches, or a mouse click when there are no touches, into water shots.
+/// </summary>
+public class TouchArea : MonoBehaviour 
+{
+	[SerializeField]
+	private WaterShooter waterShooterObject;
+
+	// Use this for initialization
+	void Start ()
+	{
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		// Only hits on colliders in the UI layer fire a shot.
+		int layerMask = 1 << LayerMask.NameToLayer("UI");
+		// At most two touches are handled per frame.
+		int touchCountNow = Mathf.Clamp(Input.touchCount, 0, 2);
+		for (int i = 0; i < touchCountNow; ++i)
+		{
+			Touch touch = Input.GetTouch(i);
+
+			if(touch.phase == TouchPhase.Began)
+			{
+				Vector2 point = (Vector2)Camera.main.ScreenToWorldPoint(touch.position);
+				Collider2D hit = Physics2D.OverlapPoint (point, layerMask);
+				if(hit)
+				{
+					Vector3 point1 = (Vector3)point;
+					// The target keeps the touch x but takes this object's y, on z 0.
+					point1.y = this.gameObject.transform.position.y;
+					point1.z = 0;
+					waterShooterObject.ShootWaterFlow(point1);
+				}
+			}
+			else if(touch.phase == TouchPhase.Moved)
+			{
+			}
+			else if(touch.phase == TouchPhase.Ended)
+			{
+			}
+		}
+
+		// Mouse input counts only with no touches, so one tap is not read as both a touch and a
+		// click.
+		if (Input.touchCount == 0)
+		{
+			if(Input.GetMouseButtonDown(0))
+			{
+				Vector3 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+				Collider2D hit = Physics2D.OverlapPoint ((Vector2)point, layerMask);
+				if(hit)
+				{
+					Vector3 point1 = (Vector3)point;
+					point1.y = this.gameObject.transform.position.y;
+					point1.z = 0;
+					waterShooterObject.ShootWaterFlow(point1);
+				}
+			}
+		}
+	}
+}
