@@ -1,0 +1,37 @@
+// Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api): a banner that keeps whether it is
+// loaded and shown; no ad is fetched.
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+	public enum AdPosition { Top, Bottom }
+
+	public class AdSize
+	{
+		public static readonly AdSize Banner = new AdSize();
+	}
+
+	public class AdRequest
+	{
+		public class Builder
+		{
+			public AdRequest Build() { return new AdRequest(); }
+		}
+	}
+
+	public class BannerView
+	{
+		readonly string adUnitId;
+		public bool IsLoaded { get; private set; }
+		public bool IsShown { get; private set; }
+
+		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.adUnitId = adUnitId; }
+		public void LoadAd(AdRequest request)
+		{
+			IsLoaded = true;
+			Debug.Log("BannerView.LoadAd " + adUnitId);
+		}
+		public void Show() { IsShown = true; }
+		public void Hide() { IsShown = false; }
+	}
+}
