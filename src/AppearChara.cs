@@ -207,7 +207,7 @@ public class AppearChara : MonoBehaviour {
     public void FlushButtonState() {
         // The play buttons are ordered by sibling index so that the default region's currency
         // comes first. Quit always stays last.
-        if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.defaultTarget == WaterGameSystemData.Target.JP) {
+        if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.defaultTarget == WaterGameSystemData.Target.Japan) {
             playYen.transform.SetSiblingIndex(0);
             playDollar.transform.SetSiblingIndex(1);
             playEuro.transform.SetSiblingIndex(2);

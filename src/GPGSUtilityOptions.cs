@@ -1,0 +1,4 @@
+public class GPGSUtilityOptions
+{
+	public System.Action successDelegate;
+}

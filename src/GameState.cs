@@ -1,0 +1,7 @@
+public enum GameState
+{
+	Title,
+	Playing,
+	Pause,
+	Result
+}

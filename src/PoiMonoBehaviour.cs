@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PoiMonoBehaviour : MonoBehaviour
+{
+	public virtual void Start()
+	{
+	}
+}
