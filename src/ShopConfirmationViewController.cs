@@ -123,6 +123,7 @@ public class ShopConfirmationViewController : ViewController {
 			}
 
 			shopItemTable.FlushTable();
+			appearChara.FlushButtonState();
 
 			navigationView.Reset();
 		});
