@@ -293,6 +293,7 @@ public class DebugObject : MonoBehaviour
 
 			if (GUILayout.Button("シミュレート"))
 			{
+				appearChara.Simulate(playCount, stageCount, toggleYen ? CurrencyType.Yen : (toggleDollar ? CurrencyType.Dollar : CurrencyType.Euro));
 				WaterGameSystemData.Instance.SortTmpGamePoint();
 			}
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds a tab content object and a character reference; ChangeTabContents does nothing.
+/// Holds a tab content object and a character reference.
 /// </summary>
 public class ToggleController : MonoBehaviour {
 
@@ -22,5 +22,6 @@ public class ToggleController : MonoBehaviour {
 
 	public void ChangeTabContents (string animName)
 	{
+		tabContentController.GetComponent<Animator>().SetTrigger(animName);
     }
 }
