@@ -10,23 +10,28 @@ public class GamePointData : ScriptableObject
 
 	public int GetPriorityFromType(string type)
 	{
-		Param param = list.Find(p => p.type == type);
+		Param param = Find(type);
 		return param != null ? param.priority : 0;
 	}
 
 	public string GetIconSpriteNameFromType(string type)
 	{
-		Param param = list.Find(p => p.type == type);
+		Param param = Find(type);
 		return param != null ? param.iconName : "";
 	}
 
 	public string GetPointNameFromType(string type)
 	{
-		Param param = list.Find(p => p.type == type);
+		Param param = Find(type);
 		if (param == null) {
 			return type;
 		}
 		return Application.systemLanguage == SystemLanguage.Japanese ? param.nameJpn : param.nameEng;
+	}
+
+	private Param Find(string type)
+	{
+		return list.Find(p => p.type == type);
 	}
 
 	[System.Serializable]
