@@ -22,13 +22,11 @@ namespace GoogleMobileAds.Api
 	public class BannerView
 	{
 		readonly string adUnitId;
-		public bool IsLoaded { get; private set; }
 		public bool IsShown { get; private set; }
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.adUnitId = adUnitId; }
 		public void LoadAd(AdRequest request)
 		{
-			IsLoaded = true;
 			Debug.Log("BannerView.LoadAd " + adUnitId);
 		}
 		public void Show() { IsShown = true; }

@@ -53,7 +53,6 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
 	}
 
 	public class Component : Object
@@ -246,7 +245,6 @@ namespace UnityEngine
 			parentTransform.children.Remove(this);
 			parentTransform.children.Insert(Math.Min(index, parentTransform.children.Count), this);
 		}
-		public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 }
