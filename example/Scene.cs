@@ -19,7 +19,6 @@ public class Scene
 	public Button retryButton, titleButton, shopButton, buyButton, confirmButton, debugButton;
 	public ResultListController resultList;
 	public Animator tabContents;
-	public TouchArea touchArea;
 	public NavigationViewController navigation;
 	public Text navigationTitle;
 	public ShopItemTableViewController shopList;
@@ -28,8 +27,6 @@ public class Scene
 	public Toggle pauseToggle, soundToggle, rankingToggle, trophyToggle;
 	public DebugObject debugObject;
 	public Dictionary<string, GameObject> extraItems = new Dictionary<string, GameObject>();
-
-	public static WaterGameSystemData System { get { return WaterGameSystemData.Instance; } }
 
 	/// <summary>
 	/// A new device with the given language and save folder, the scene built and loaded (Awake).
@@ -191,7 +188,7 @@ public class Scene
 		touchObject.layer = LayerMask.NameToLayer("UI");
 		touchObject.transform.position = new Vector3(0.0f, -3.0f, 0.0f);
 		Add<Collider2D>(touchObject, "size", new Vector2(7.2f, 12.8f), "offset", new Vector2(0.0f, 3.0f));
-		touchArea = Add<TouchArea>(touchObject, "waterShooterObject", Add<WaterShooter>(touchObject, "waterFlowPrefab", waterFlowPrefab));
+		Add<TouchArea>(touchObject, "waterShooterObject", Add<WaterShooter>(touchObject, "waterFlowPrefab", waterFlowPrefab));
 
 		// Title, result and option screens.
 		tabContents = Add<Animator>(Obj("TabContents", canvas));
