@@ -873,6 +873,7 @@ public class AppearChara : MonoBehaviour {
         for (int p = 0; p < playCount; p++) {
             this.itemMax = defaultItemMax;
             this.periodCount = 0;
+            pointTotal = 0;
 
             //クリア回数
             for (int c = 0; c < clearCount; c++) {
@@ -911,14 +912,16 @@ public class AppearChara : MonoBehaviour {
                     }
                 }
 
-                // The same currency rates as at game over are used here, but they are read from
-                // the current currencyType rather than from the type argument.
+                this.itemMax = Mathf.Clamp(this.itemMax + this.addItemCount, this.itemLimitMin, this.itemLimitMax);
+            }
+
+                // The same currency rates as at game over are used here.
                 uint rateTottal = 1000;
-                if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.currencyType == CurrencyType.Yen) {
+                if (type == CurrencyType.Yen) {
                     rateTottal = 1030;
-                } else if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.currencyType == CurrencyType.Dollar) {
+                } else if (type == CurrencyType.Dollar) {
                     rateTottal = 950;
-                } else if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.currencyType == CurrencyType.Euro) {
+                } else if (type == CurrencyType.Euro) {
                     rateTottal = 1060;
                 }
 
@@ -931,9 +934,6 @@ public class AppearChara : MonoBehaviour {
 
                 SingletonMonoBehaviour<WaterGameSystemData>.Instance.GetTmpGamePoint("Point").pointNum += (int)pt;
 
-                this.itemMax = Mathf.Clamp(this.itemMax + this.addItemCount, this.itemLimitMin, this.itemLimitMax);
-
-            }
         }
         
         this.itemCount = 0;

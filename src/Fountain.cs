@@ -60,7 +60,7 @@ public class Fountain : MonoBehaviour
                             if (param.GetCharacterType() == "Book")
                                 Social.ReportProgress("ACHIEVEMENT_ID_BOOK", 100, success => { });
                             else if (param.GetCharacterType() == "CarSports")
-                                Social.ReportProgress("ACHIEVEMENT_ID_CAR_SPORTS", 100, success => { });
+                                Social.ReportProgress("ACHIEVEMENT_ID_CARSPORTS", 100, success => { });
                             else if (param.GetCharacterType() == "Diamond")
                                 Social.ReportProgress("ACHIEVEMENT_ID_DIAMOND", 100, success => { });
                             else if (param.GetCharacterType() == "Partner")
@@ -68,7 +68,7 @@ public class Fountain : MonoBehaviour
                             else if (param.GetCharacterType() == "Tank")
                                 Social.ReportProgress("ACHIEVEMENT_ID_TANK", 100, success => { });
                             else if (param.GetCharacterType() == "SpaceShuttle")
-                                Social.ReportProgress("ACHIEVEMENT_ID_SPACE_SHUTTLE", 100, success => { });
+                                Social.ReportProgress("ACHIEVEMENT_ID_SPACESHUTTLE", 100, success => { });
                             else if (param.GetCharacterType() == "Earth")
                                 Social.ReportProgress("ACHIEVEMENT_ID_EARTH", 100, success => { });
                         }

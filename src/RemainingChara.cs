@@ -16,7 +16,7 @@ public class RemainingChara : MonoBehaviour
 	void Update () 
 	{
 		Text text = GetComponent<Text>();
-		text.text = "Remining: " + remaining.ToString();
+		text.text = "Remaining: " + remaining.ToString();
 	}
 
 	public void SetCharaRemaining(int count)

@@ -92,6 +92,6 @@ public class Score : MonoBehaviour
 
 	public uint GetScore()
 	{
-		return score;
+		return next_score <= scoreMax ? next_score : scoreMax;
 	}
 }

@@ -83,9 +83,9 @@ public class ShopConfirmationViewController : ViewController {
 						successDelegate = () =>
 						{
 							if (param.elementID == "PowerD") {
-								Social.ReportProgress("ACHIEVEMENT_ID_POWER_D", 100.0f, (bool success) => {});
+								Social.ReportProgress("ACHIEVEMENT_ID_POWERD", 100.0f, (bool success) => {});
 							} else if (param.elementID == "WorldPiece") {
-								Social.ReportProgress("ACHIEVEMENT_ID_WORLD_PIECE", 100.0f, (bool success) => {});
+								Social.ReportProgress("ACHIEVEMENT_ID_WORLDPIECE", 100.0f, (bool success) => {});
 							}
 						}
 					});

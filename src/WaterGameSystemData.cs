@@ -16,6 +16,9 @@ public class WaterGameSystemData : SingletonMonoBehaviour<WaterGameSystemData>
     /// </summary>
     public GameState state = GameState.Playing;
 
+    // The state that Pause(false) goes back to.
+    private GameState pausedState = GameState.Playing;
+
     /// <summary>
     /// Shop Item Data
     /// </summary>
@@ -390,17 +393,17 @@ public class WaterGameSystemData : SingletonMonoBehaviour<WaterGameSystemData>
     /// <param name="pause">Pause flag.</param>
     public void Pause(bool pause)
     {
-        // Unlike the toggle, this sets the state regardless of the current one, so it can leave
-        // Title.
+        // Unlike the toggle, this sets the state regardless of the current one.
         if (pause)
         {
             Pauser.Pause();
+            pausedState = state;
             state = GameState.Pause;
         }
         else
         {		
             Pauser.Resume();
-            state = GameState.Playing;
+            state = pausedState;
         }
     }
 

@@ -178,11 +178,11 @@ public class ComponentTests : System.IDisposable
 		remaining.gameObject.AddComponent<Text>();
 		Host.LoadScene();
 		Host.Frame();
-		Assert.Equal("Remining: 10", remaining.GetComponent<Text>().text);
+		Assert.Equal("Remaining: 10", remaining.GetComponent<Text>().text);
 		remaining.SetCharaRemaining(3);
 		remaining.AddCharaRemaining(2);
 		Host.Frame();
-		Assert.Equal("Remining: 5", remaining.GetComponent<Text>().text);
+		Assert.Equal("Remaining: 5", remaining.GetComponent<Text>().text);
 	}
 
 	[Fact]

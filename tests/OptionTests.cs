@@ -75,6 +75,7 @@ public class OptionTests : GameTest
 		Click(scene.playQuit);
 		Assert.Equal("Quit the game?", AlertText("AlertMessage"));
 		Answer(false);
+		Assert.Equal(GameState.Title, Sys.state);
 		Host.SetPlatform(RuntimePlatform.LinuxEditor);
 		Host.Key(KeyCode.Escape);
 		Host.Frame();
@@ -181,15 +182,22 @@ public class OptionTests : GameTest
 		Host.Frame();
 		Assert.True(scene.appearChara.m_adsManager.GetComponent<adsManager>().IsEnableBanner());
 
-		Host.GuiClick("ユーロ");
+		// Each dollar coin scores 950 cents, one point at the dollar rate, and tallies a Book once,
+		// or twice when doubled; two stages have no extra item. No game has set the yen rate's
+		// currency yet.
+		CharacterParameter coin = Host.MakePrefab(new GameObject("Coin")).AddComponent<CharacterParameter>();
+		coin.SetScore(950);
+		coin.SetCharacterType("Book");
+		Host.Set(scene.appearChara, "dollarPrefabs", new[] { coin.gameObject });
+		Host.GuiClick("ドル");
 		Host.GuiType(1, "2");
-		Host.GuiType(2, "3");
+		Host.GuiType(2, "2");
 		Host.Frame();
 		Host.GuiClick("シミュレート");
 		Host.Frame();
 		int points = Sys.GetTmpGamePoint("Point").pointNum;
-		Assert.True(points >= 2 * 3 * 10);
-		Assert.Contains(Sys.tmpGamePoint, p => p.pointName != "Point" && p.pointNum > 0);
+		Assert.Equal(CurrencyType.Yen, Sys.currencyType);
+		Assert.Equal(Sys.GetTmpGamePoint("Book").pointNum, points);
 		Host.Frame();
 		Assert.Contains("[" + points + "]", Host.GuiShown);
 	}

@@ -21,15 +21,18 @@ public class PlayTests : GameTest
 		return Host.Active<Text>().Where(t => t.name.StartsWith(name)).Select(t => t.text).ToArray();
 	}
 
-	// Clears stage 1, closes tutorial 2, stops the coins and lets the time run out.
+	// Clears stage 1, closes tutorial 2, stops the coins and lets the time run out, with a coin
+	// entering a fountain while its money still counts up on the HUD at time over.
 	void TimeOver(uint money = 0)
 	{
 		foreach (GameObject coin in Coins()) { Enter(0, coin); }
 		Host.Run(1.1f);
 		if (Alert() != null) { Answer(true); }
 		foreach (GameObject coin in Coins()) { coin.GetComponent<Rigidbody2D>().velocity = Vector2.zero; }
-		if (money > 0) { scene.score.score = money; }
-		Host.Run(61f, 0.1f);
+		Host.Run(scene.timer.time - 0.2f, 0.1f);
+		Enter(0, Coins()[0]);
+		if (money > 0) { scene.score.next_score = money; }
+		Host.Run(1f, 0.1f);
 	}
 
 	[Fact]
@@ -82,13 +85,13 @@ public class PlayTests : GameTest
 	{
 		Boot(SystemLanguage.Japanese, true);
 		Play(0);
-		GameObject book = scene.appearChara.CreateCharacter(scene.extraItems["Book"], 5000);
-		Enter(0, book);
+		GameObject car = scene.appearChara.CreateCharacter(scene.extraItems["CarSports"], 20000);
+		Enter(0, car);
 		Host.Run(0.6f);
-		Assert.Equal(1, Sys.GetTmpGamePoint("Book").pointNum);
-		Assert.Equal(5000u, scene.score.GetScore());
-		Assert.Equal(new[] { "5000" }, Shown("MoneyText1"));
-		Assert.True(Logged("Social.ReportProgress ACHIEVEMENT_ID_BOOK 100"));
+		Assert.Equal(1, Sys.GetTmpGamePoint("CarSports").pointNum);
+		Assert.Equal(20000u, scene.score.GetScore());
+		Assert.Equal(new[] { "20000" }, Shown("MoneyText1"));
+		Assert.True(Logged("Social.ReportProgress ACHIEVEMENT_ID_CARSPORTS 100"));
 	}
 
 	[Fact]
@@ -142,7 +145,9 @@ public class PlayTests : GameTest
 		Boot(SystemLanguage.English, true);
 		Play(1);
 		TimeOver();
-		uint money = scene.score.GetScore();
+		// All that was scored, the last coin's money too, though the HUD had not counted it up.
+		uint money = scene.score.next_score;
+		Assert.True(money > scene.score.score);
 		Assert.Equal(money, Save.GetCurrency(CurrencyType.Dollar).total);
 		Assert.Equal(money, Save.GetCurrency(CurrencyType.Dollar).best);
 		Assert.Equal(10, Save.GetGamePoint("Point"));
@@ -159,7 +164,6 @@ public class PlayTests : GameTest
 		Sys.GetTmpGamePoint("Book").pointNum = 3;
 		Save.AddGamePoint("Book", 2, 1);
 		TimeOver();
-		scene.score.score = 0;
 		Assert.Null(Alert());
 		Assert.Equal(new[] { "Point: 20 (+10)", "Book: 5 (+3)" }, Shown("ResultRow(Clone)").Skip(1));
 	}
@@ -186,6 +190,7 @@ public class PlayTests : GameTest
 		Play(1);
 		TimeOver();
 		Answer(true);
+		Assert.Equal(GameState.Result, Sys.state);
 		Click(scene.retryButton);
 		Assert.False(scene.resultScreen.activeSelf);
 		Assert.Equal(GameState.Playing, Sys.state);

@@ -137,8 +137,8 @@ public class ShopTests : GameTest
 		Points(5000, "Diamond", "Earth");
 		Buy("Power D");
 		Buy("World piece");
-		Assert.True(Logged("Social.ReportProgress ACHIEVEMENT_ID_POWER_D 100"));
-		Assert.True(Logged("Social.ReportProgress ACHIEVEMENT_ID_WORLD_PIECE 100"));
+		Assert.True(Logged("Social.ReportProgress ACHIEVEMENT_ID_POWERD 100"));
+		Assert.True(Logged("Social.ReportProgress ACHIEVEMENT_ID_WORLDPIECE 100"));
 	}
 
 	[Fact]
