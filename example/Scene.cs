@@ -18,13 +18,12 @@ public class Scene
 	public GameObject resultScreen, playerInfo, pauseLayout, screenCover;
 	public Button retryButton, titleButton, shopButton, buyButton, confirmButton, debugButton;
 	public ResultListController resultList;
-	public Animator tabContents;
 	public NavigationViewController navigation;
 	public Text navigationTitle;
 	public ShopItemTableViewController shopList;
 	public ShopDetailViewController shopDetail;
 	public ShopConfirmationViewController shopConfirmation;
-	public Toggle pauseToggle, soundToggle, rankingToggle, trophyToggle;
+	public Toggle homeTab, shopTab, optionsTab, pauseToggle, soundToggle, rankingToggle, trophyToggle;
 	public DebugObject debugObject;
 	public Dictionary<string, GameObject> extraItems = new Dictionary<string, GameObject>();
 
@@ -78,9 +77,10 @@ public class Scene
 		return button;
 	}
 
-	static Toggle MakeToggle(string name, Transform parent, UnityEngine.Events.UnityAction onChange)
+	static Toggle MakeToggle(string name, string caption, Transform parent, UnityEngine.Events.UnityAction onChange)
 	{
 		Toggle toggle = Add<Toggle>(Obj(name, parent));
+		Label("Text", toggle.transform, caption);
 		toggle.onValueChanged.AddListener(isOn => onChange());
 		return toggle;
 	}
@@ -190,10 +190,16 @@ public class Scene
 		Add<Collider2D>(touchObject, "size", new Vector2(7.2f, 12.8f), "offset", new Vector2(0.0f, 3.0f));
 		Add<TouchArea>(touchObject, "waterShooterObject", Add<WaterShooter>(touchObject, "waterFlowPrefab", waterFlowPrefab));
 
-		// Title, result and option screens.
-		tabContents = Add<Animator>(Obj("TabContents", canvas));
+		// The tab contents show one of Home (the title), Shop and Options at a time; the tab bar
+		// switches them.
+		Animator tabContents = Add<Animator>(Obj("TabContents", canvas));
 		ControlTab3 controlTab3 = Add<ControlTab3>(Obj("ControlTab3", canvas), "tabContents", tabContents.gameObject);
-		Transform title = Obj("Title", tabContents.transform).transform;
+		GameObject tabBar = Obj("TabBar", canvas);
+		ToggleController tabController = Add<ToggleController>(tabBar, "tabContentController", tabContents.gameObject, "appearChara", appearChara);
+		homeTab = MakeToggle("HomeTab", "Home", tabBar.transform, () => tabController.ChangeTabContents("Home"));
+		shopTab = MakeToggle("ShopTab", "Shop", tabBar.transform, () => tabController.ChangeTabContents("Shop"));
+		optionsTab = MakeToggle("OptionsTab", "Options", tabBar.transform, () => tabController.ChangeTabContents("Options"));
+		Transform title = Obj("Home", tabContents.transform).transform;
 		titleLogoJpn = Obj("TitleLogoJpn", title);
 		titleLogoEng = Obj("TitleLogoEng", title);
 		Transform titleButtons = Obj("TitleButtons", title).transform;
@@ -219,21 +225,21 @@ public class Scene
 		shopButton = MakeButton("ShopButton", resultScreen.transform, () => appearChara.OnGoShopButton());
 		Add<ResultScreen>(resultScreen, "retryButton", retryButton, "titleButton", titleButton, "shopButton", shopButton);
 
-		Transform options = Obj("Options", canvas).transform;
+		Transform options = Obj("Options", tabContents.transform, false).transform;
 		pauseLayout = Obj("PauseLayout", canvas, false);
 		Label("PauseText", pauseLayout.transform, "PAUSE");
-		pauseToggle = MakeToggle("PauseToggle", options, () => pauseToggle.GetComponent<pauseButton>().Pause());
+		pauseToggle = MakeToggle("PauseToggle", "Pause", options, () => pauseToggle.GetComponent<pauseButton>().Pause());
 		Add<pauseButton>(pauseToggle.gameObject, "pauseLayout", pauseLayout);
-		soundToggle = MakeToggle("SoundToggle", options, () => soundToggle.GetComponent<soundButton>().ChangeSoundMode());
+		soundToggle = MakeToggle("SoundToggle", "Sound", options, () => soundToggle.GetComponent<soundButton>().ChangeSoundMode());
 		Add<soundButton>(soundToggle.gameObject, "appearCharaobj", appearChara);
-		rankingToggle = MakeToggle("RankingToggle", options, () => rankingToggle.GetComponent<RankingButton>().DisplayRanking());
+		rankingToggle = MakeToggle("RankingToggle", "Ranking", options, () => rankingToggle.GetComponent<RankingButton>().DisplayRanking());
 		Add<RankingButton>(rankingToggle.gameObject);
-		trophyToggle = MakeToggle("TrophyToggle", options, () => trophyToggle.GetComponent<TrophyButton>().DisplayTrophy());
+		trophyToggle = MakeToggle("TrophyToggle", "Trophy", options, () => trophyToggle.GetComponent<TrophyButton>().DisplayTrophy());
 		Add<TrophyButton>(trophyToggle.gameObject);
 		Text versionText = Label("Version", canvas);
 
 		// The shop: a navigation stack over the list, the detail and the confirmation.
-		Transform shop = Obj("Shop", tabContents.transform).transform;
+		Transform shop = Obj("Shop", tabContents.transform, false).transform;
 		navigationTitle = Label("NavigationTitle", shop);
 		navigation = Add<NavigationViewController>(Obj("ShopNavigation", shop), "titleLabel", navigationTitle);
 		GameObject listObject = Obj("ShopList", shop);
@@ -271,6 +277,7 @@ public class Scene
 
 		shopList = Add<ShopItemTableViewController>(listObject, "cellBase", cell, "shopItemData", shopItemData, "navigationView", navigation, "detailView", shopDetail);
 		Host.Set(shopConfirmation, "shopItemTable", shopList);
+		Host.Set(controlTab3, "shopItemTable", shopList);
 		Host.Set(shopConfirmation, "navigationView", navigation);
 		Host.Set(shopConfirmation, "messageLabel", Label("Message", confirmationObject.transform));
 		Host.Set(shopConfirmation, "buttonLabel", confirmButton.GetComponentInChildren<Text>());

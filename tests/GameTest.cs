@@ -54,6 +54,12 @@ public abstract class GameTest : System.IDisposable
 		Host.Frame();
 	}
 
+	protected static void Click(Toggle toggle)
+	{
+		Assert.True(Host.Click(toggle));
+		Host.Frame();
+	}
+
 	protected static string Caption(Component c)
 	{
 		return c.GetComponentInChildren<Text>().text;

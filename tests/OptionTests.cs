@@ -6,12 +6,6 @@ using Xunit;
 
 public class OptionTests : GameTest
 {
-	static void Toggle(Toggle toggle)
-	{
-		Assert.True(Host.Click(toggle));
-		Host.Frame();
-	}
-
 	static AudioSource Bgm { get { return WaterGameSystemData.FindObjectOfType<AppearChara>().GetComponent<AudioSource>(); } }
 
 	// Saves the current data, then starts the game again from that save.
@@ -26,12 +20,14 @@ public class OptionTests : GameTest
 	public void ThePauseToggleStopsAndRestartsAGameOnly()
 	{
 		Boot();
-		Toggle(scene.pauseToggle);
+		Click(scene.optionsTab);
+		Click(scene.pauseToggle);
 		Assert.Equal(GameState.Title, Sys.state);
 		Assert.False(scene.pauseLayout.activeSelf);
 
+		Click(scene.homeTab);
 		Play(1);
-		Toggle(scene.pauseToggle);
+		Click(scene.pauseToggle);
 		Assert.Equal(GameState.Pause, Sys.state);
 		Assert.True(scene.pauseLayout.activeSelf);
 		Vector3 at = Coins()[0].transform.position;
@@ -39,7 +35,7 @@ public class OptionTests : GameTest
 		Host.Run(1f);
 		Assert.Equal(at, Coins()[0].transform.position);
 		Assert.Equal(time, Time.time);
-		Toggle(scene.pauseToggle);
+		Click(scene.pauseToggle);
 		Assert.Equal(GameState.Playing, Sys.state);
 		Assert.False(scene.pauseLayout.activeSelf);
 		Assert.NotEqual(at, Coins()[0].transform.position);
@@ -55,15 +51,17 @@ public class OptionTests : GameTest
 	public void TheSoundToggleSwitchesModeAndBgmAndASilentSaveStartsSilent()
 	{
 		Boot();
-		Toggle(scene.soundToggle);
+		Click(scene.optionsTab);
+		Click(scene.soundToggle);
 		Assert.Equal(3, Save.soundMode);
 		Assert.False(Bgm.isPlaying);
-		Toggle(scene.soundToggle);
+		Click(scene.soundToggle);
 		Assert.Equal(0, Save.soundMode);
 		Assert.True(Bgm.isPlaying && scene.soundToggle.isOn);
 
-		Toggle(scene.soundToggle);
+		Click(scene.soundToggle);
 		Reboot(false);
+		Click(scene.optionsTab);
 		Assert.False(Bgm.isPlaying);
 		Assert.False(scene.soundToggle.isOn);
 	}
@@ -122,7 +120,8 @@ public class OptionTests : GameTest
 	{
 		Boot(SystemLanguage.English, false);
 		Save.AddGamePoint("Earth", 1, 7);
-		Toggle(scene.rankingToggle);
+		Click(scene.optionsTab);
+		Click(scene.rankingToggle);
 		Assert.Equal("Sign in to Google Play Games?", AlertText("AlertMessage"));
 		Answer(true);
 		Assert.True(Logged("Social.ReportProgress ACHIEVEMENT_ID_EARTH 100"));
@@ -131,7 +130,7 @@ public class OptionTests : GameTest
 		Assert.True(Logged("Social.ShowLeaderboardUI"));
 
 		Save.AddGamePoint("Earth", -1, 7);
-		Toggle(scene.trophyToggle);
+		Click(scene.trophyToggle);
 		Assert.Null(Alert());
 		Assert.True(Logged("Social.ShowAchievementsUI"));
 	}
@@ -203,12 +202,20 @@ public class OptionTests : GameTest
 	}
 
 	[Fact]
-	public void TheToggleControllerSetsTheTabContentsTrigger()
+	public void TheTabBarShowsOneTabAtATimeAndPlayShowsTheOptionsOnly()
 	{
 		Boot();
-		ToggleController tabs = new GameObject("Tabs").AddComponent<ToggleController>();
-		Host.Set(tabs, "tabContentController", scene.tabContents.gameObject);
-		tabs.ChangeTabContents("Options");
-		Assert.Equal("Options", scene.tabContents.triggers.Last());
+		Assert.True(scene.playDollar.isActiveAndEnabled);
+		Click(scene.shopTab);
+		Assert.NotEmpty(Host.Active<ShopItemTableViewCell>());
+		Assert.False(scene.playDollar.isActiveAndEnabled || scene.pauseToggle.isActiveAndEnabled);
+		Click(scene.optionsTab);
+		Assert.True(scene.pauseToggle.isActiveAndEnabled);
+		Assert.Empty(Host.Active<ShopItemTableViewCell>());
+		Click(scene.homeTab);
+		Play(1);
+		Assert.True(scene.pauseToggle.isActiveAndEnabled);
+		Assert.False(Host.Click(scene.playDollar));
+		Assert.Empty(Host.Active<ShopItemTableViewCell>());
 	}
 }

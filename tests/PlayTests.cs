@@ -187,6 +187,8 @@ public class PlayTests : GameTest
 	public void AfterTheResultsRetryTitleAndShopGoThroughTheInterstitial()
 	{
 		Boot();
+		Click(scene.shopTab);
+		Click(scene.homeTab);
 		Play(1);
 		TimeOver();
 		Answer(true);
@@ -199,13 +201,15 @@ public class PlayTests : GameTest
 		TimeOver();
 		Click(scene.titleButton);
 		Assert.Equal(GameState.Title, Sys.state);
-		Assert.Equal("Home", scene.tabContents.triggers.Last());
+		Assert.True(scene.playDollar.isActiveAndEnabled);
 		Assert.False(scene.playerInfo.activeSelf);
 
 		Play(1);
 		TimeOver();
+		Save.AddGamePoint("Point", 70, 0);
 		Click(scene.shopButton);
-		Assert.Equal("Shop", scene.tabContents.triggers.Last());
+		// The list shown at the start is refreshed: the 100 points now cover the book.
+		Assert.Contains("100", Shown("Price"));
 		Assert.False(scene.resultScreen.activeSelf);
 		Assert.Equal(3, Host.Log.Count(l => l.StartsWith("AdstirInterstitial.Show")));
 	}

@@ -21,8 +21,7 @@ public class ShopTests : GameTest
 	{
 		Save.AddGamePoint("Point", point, 0);
 		foreach (string type in types) { Save.AddGamePoint(type, 5, 1); }
-		scene.shopList.FlushTable();
-		Host.Frame();
+		Click(scene.shopTab);
 	}
 
 	void Open(string name)
@@ -149,6 +148,7 @@ public class ShopTests : GameTest
 		Buy("Yen coins");
 		Assert.True(scene.playYen.gameObject.activeSelf);
 		Buy("Money x1.5");
+		Click(scene.homeTab);
 		Play(0);
 		Assert.Equal(1.5f, Sys.baseScoreRate);
 		Assert.Equal("x1.5", Caption(scene.iconRating.transform));

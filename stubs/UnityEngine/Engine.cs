@@ -218,7 +218,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		public readonly List<string> triggers = new List<string>();
 
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 		public bool isInitialized { get { return runtimeAnimatorController != null && isActiveAndEnabled; } }
@@ -229,7 +228,14 @@ namespace UnityEngine
 			foreach (char c in name) { hash = hash * 31 + c; }
 			return hash;
 		}
-		public void SetTrigger(string name) { triggers.Add(name); }
+		// A trigger named after a child plays the tab contents' animation: that child shows, its
+		// siblings hide.
+		public void SetTrigger(string name)
+		{
+			if (transform.children.Exists(t => t.name == name)) {
+				foreach (Transform child in transform) { child.gameObject.SetActive(child.name == name); }
+			}
+		}
 		public void SetBool(string name, bool value) { bools[name] = value; }
 		public void SetFloat(string name, float value) { floats[name] = value; }
 		public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
