@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Starts the game: loads the scene, then runs frames while it reads one command a line, and after
-/// each command prints the active texts and the new log lines.
+/// each command prints the active texts, the water flows and the new log lines.
 /// </summary>
 public static class Program
 {
@@ -127,6 +127,14 @@ public static class Program
 			}
 		}
 		Console.WriteLine("  screen: " + string.Join(" | ", shown));
+		List<string> water = new List<string>();
+		foreach (WaterFlow flow in Host.Active<WaterFlow>()) {
+			Vector3 at = flow.transform.position;
+			water.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", at.x, at.y));
+		}
+		if (water.Count > 0) {
+			Console.WriteLine("  water: " + string.Join(" ", water));
+		}
 		if (Host.GuiShown.Count > 0) {
 			Console.WriteLine("  gui: " + string.Join(" | ", Host.GuiShown));
 		}

@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api): a banner that keeps whether it is
-// loaded and shown; no ad is fetched.
+// shown and logs when that changes; no ad is fetched.
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -22,14 +22,22 @@ namespace GoogleMobileAds.Api
 	public class BannerView
 	{
 		readonly string adUnitId;
-		public bool IsShown { get; private set; }
+		bool shown;
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.adUnitId = adUnitId; }
 		public void LoadAd(AdRequest request)
 		{
 			Debug.Log("BannerView.LoadAd " + adUnitId);
 		}
-		public void Show() { IsShown = true; }
-		public void Hide() { IsShown = false; }
+		public void Show()
+		{
+			if (!shown) { Debug.Log("BannerView.Show " + adUnitId); }
+			shown = true;
+		}
+		public void Hide()
+		{
+			if (shown) { Debug.Log("BannerView.Hide " + adUnitId); }
+			shown = false;
+		}
 	}
 }

@@ -78,7 +78,7 @@ namespace UnityEngine
 	// An orthographic camera: the screen's height spans twice orthographicSize world units.
 	public sealed class Camera : Behaviour
 	{
-		public float orthographicSize = 5f;
+		readonly float orthographicSize = 5f;
 
 		public static Camera main
 		{
@@ -261,7 +261,8 @@ namespace UnityEngine
 		public float time { get; set; }
 	}
 
-	// Keeps its settings and whether it plays; there is no sound device.
+	// Keeps its settings and whether it plays, and logs what it plays and stops; there is no sound
+	// device.
 	public class AudioSource : Behaviour
 	{
 		public float pitch { get; set; } = 1f;
@@ -270,10 +271,17 @@ namespace UnityEngine
 		public float spatialBlend { get; set; }
 		public AudioClip clip { get; set; }
 		public bool isPlaying { get; private set; }
-		public AudioClip lastOneShot { get; private set; }
-		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip oneShot, float volumeScale) { lastOneShot = oneShot; }
+		public void Play()
+		{
+			isPlaying = clip != null;
+			if (isPlaying) { Debug.Log("AudioSource.Play " + clip.name); }
+		}
+		public void Stop()
+		{
+			if (isPlaying) { Debug.Log("AudioSource.Stop " + clip.name); }
+			isPlaying = false;
+		}
+		public void PlayOneShot(AudioClip oneShot, float volumeScale) { Debug.Log("AudioSource.PlayOneShot " + oneShot.name); }
 	}
 
 	public class AudioClip : Object

@@ -62,12 +62,11 @@ namespace UnityEngine
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
 	}
 
@@ -104,7 +103,6 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -162,20 +160,23 @@ namespace UnityEngine
 		}
 		public T GetComponentInChildren<T>()
 		{
-			T[] all = GetComponentsInChildren<T>();
+			T[] all = GetComponentsInChildren<T>(true);
 			return all.Length > 0 ? all[0] : default(T);
 		}
-		// Depth first, this object first; inactive children are included.
-		public T[] GetComponentsInChildren<T>()
+		// Depth first, this object first; an inactive child, and all below it, only when
+		// includeInactive is true.
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			List<T> list = new List<T>();
-			Collect(transform, list);
+			Collect(transform, list, includeInactive);
 			return list.ToArray();
 		}
-		static void Collect<T>(Transform t, List<T> list)
+		static void Collect<T>(Transform t, List<T> list, bool includeInactive)
 		{
 			list.AddRange(t.gameObject.GetComponents<T>());
-			foreach (Transform child in t.children.ToArray()) { Collect(child, list); }
+			foreach (Transform child in t.children.ToArray()) {
+				if (includeInactive || child.gameObject.activeSelf) { Collect(child, list, includeInactive); }
+			}
 		}
 
 		// Calls the named method on every MonoBehaviour of this object that has it.

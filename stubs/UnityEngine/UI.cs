@@ -16,7 +16,7 @@ namespace UnityEngine.Events
 		internal List<UnityAction> listeners = new List<UnityAction>();
 		object ICopied.Copy() { UnityEvent e = new UnityEvent(); e.listeners.AddRange(listeners); return e; }
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) { a(); } }
+		internal void Invoke() { foreach (UnityAction a in listeners.ToArray()) { a(); } }
 	}
 
 	public class UnityEvent<T> : ICopied
@@ -24,7 +24,7 @@ namespace UnityEngine.Events
 		internal List<UnityAction<T>> listeners = new List<UnityAction<T>>();
 		object ICopied.Copy() { UnityEvent<T> e = new UnityEvent<T>(); e.listeners.AddRange(listeners); return e; }
 		public void AddListener(UnityAction<T> call) { listeners.Add(call); }
-		public void Invoke(T arg) { foreach (UnityAction<T> a in listeners.ToArray()) { a(arg); } }
+		internal void Invoke(T arg) { foreach (UnityAction<T> a in listeners.ToArray()) { a(arg); } }
 	}
 }
 
