@@ -22,7 +22,7 @@ public class AlertViewController : ViewController
 	{
 		GameObject prefab = Resources.Load("Prefabs/AlertView") as GameObject;
 		AlertViewController alert = Instantiate(prefab).GetComponent<AlertViewController>();
-		alert.UpdateContent(title, message, options ?? new AlertViewOptions());
+		alert.UpdateContent(title, message, options);
 	}
 
 	private void UpdateContent(string title, string message, AlertViewOptions options)
@@ -37,11 +37,11 @@ public class AlertViewController : ViewController
 			cancelButton.GetComponentInChildren<Text>().text = options.cancelButtonTitle;
 			cancelButton.onClick.AddListener(OnPressCancelButton);
 		}
-		okButton.GetComponentInChildren<Text>().text = string.IsNullOrEmpty(options.okButtonTitle) ? "OK" : options.okButtonTitle;
+		okButton.GetComponentInChildren<Text>().text = options.okButtonTitle;
 		okButton.onClick.AddListener(OnPressOkButton);
 	}
 
-	public void OnPressCancelButton()
+	private void OnPressCancelButton()
 	{
 		if (options.cancelButtonDelegate != null) {
 			options.cancelButtonDelegate();
@@ -49,7 +49,7 @@ public class AlertViewController : ViewController
 		Destroy(gameObject);
 	}
 
-	public void OnPressOkButton()
+	private void OnPressOkButton()
 	{
 		if (options.okButtonDelegate != null) {
 			options.okButtonDelegate();

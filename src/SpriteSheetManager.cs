@@ -19,9 +19,6 @@ public class SpriteSheetManager
 
 	public static Sprite GetSpriteByName(string path, string name)
 	{
-		if (!sheets.ContainsKey(path)) {
-			Load(path);
-		}
 		Sprite sprite;
 		return sheets[path].TryGetValue(name, out sprite) ? sprite : null;
 	}

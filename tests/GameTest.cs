@@ -4,6 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// A test on the example's scene, on a new device with an empty save folder.
 /// </summary>
@@ -76,6 +78,25 @@ public abstract class GameTest : System.IDisposable
 		Click(new[] { scene.playYen, scene.playDollar, scene.playEuro }[currency]);
 		Host.Run(0.6f);
 		if (Alert() != null) { Answer(true); }
+	}
+
+	protected static void Enter(int fountain, GameObject coin)
+	{
+		Host.Trigger(WaterGameSystemData.FindObjectOfType<FountainManager>().transform.GetChild(fountain).gameObject, coin);
+	}
+
+	// Clears stage 1, closes tutorial 2, stops the coins and lets the time run out, with a coin
+	// entering a fountain while its money still counts up on the HUD at time over.
+	protected void TimeOver(uint money = 0)
+	{
+		foreach (GameObject coin in Coins()) { Enter(0, coin); }
+		Host.Run(1.1f);
+		if (Alert() != null) { Answer(true); }
+		foreach (GameObject coin in Coins()) { coin.GetComponent<Rigidbody2D>().velocity = Vector2.zero; }
+		Host.Run(scene.timer.time - 0.2f, 0.1f);
+		Enter(0, Coins()[0]);
+		if (money > 0) { scene.score.next_score = money; }
+		Host.Run(1f, 0.1f);
 	}
 
 	protected static bool Logged(string line)

@@ -11,28 +11,9 @@ public class PlayTests : GameTest
 		foreach (string id in elements) { Save.OpenElement(Sys.shopItemData.GetParamFromType(id)); }
 	}
 
-	static void Enter(int fountain, GameObject coin)
-	{
-		Host.Trigger(WaterGameSystemData.FindObjectOfType<FountainManager>().transform.GetChild(fountain).gameObject, coin);
-	}
-
 	static string[] Shown(string name)
 	{
 		return Host.Active<Text>().Where(t => t.name.StartsWith(name)).Select(t => t.text).ToArray();
-	}
-
-	// Clears stage 1, closes tutorial 2, stops the coins and lets the time run out, with a coin
-	// entering a fountain while its money still counts up on the HUD at time over.
-	void TimeOver(uint money = 0)
-	{
-		foreach (GameObject coin in Coins()) { Enter(0, coin); }
-		Host.Run(1.1f);
-		if (Alert() != null) { Answer(true); }
-		foreach (GameObject coin in Coins()) { coin.GetComponent<Rigidbody2D>().velocity = Vector2.zero; }
-		Host.Run(scene.timer.time - 0.2f, 0.1f);
-		Enter(0, Coins()[0]);
-		if (money > 0) { scene.score.next_score = money; }
-		Host.Run(1f, 0.1f);
 	}
 
 	[Fact]
@@ -74,10 +55,21 @@ public class PlayTests : GameTest
 		Assert.False(coin);
 		Assert.Equal(7, Coins().Length);
 		Assert.Equal((value / 100 > 0 ? (value / 100).ToString() : "") + "." + (value % 100).ToString("D2"), Assert.Single(Shown("MoneyTextX2_2")));
+		Text popup = Host.Active<Text>().Single(t => t.name.StartsWith("MoneyTextX2_2"));
+		float y = popup.transform.position.y;
 		Assert.Single(Host.Active<ParticleAutoDeleter>());
-		Host.Run(0.6f);
+		Host.Run(0.25f);
+		Assert.True(popup.transform.position.y > y);
+		Assert.Equal(1f, popup.color.a);
+		Host.Run(0.3f);
+		Assert.InRange(popup.color.a, 0.01f, 0.99f);
 		Assert.Equal((uint)value, scene.score.GetScore());
 		Assert.Equal("MONEY ＄" + value / 100 + "." + (value % 100).ToString("D2"), scene.score.GetComponent<Text>().text);
+		Host.Run(0.2f);
+		Assert.False(popup);
+		Assert.Single(Host.Active<ParticleAutoDeleter>());
+		Host.Run(0.3f);
+		Assert.Empty(Host.Active<ParticleAutoDeleter>());
 	}
 
 	[Fact]

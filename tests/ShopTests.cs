@@ -106,11 +106,14 @@ public class ShopTests : GameTest
 		Assert.True(File.Exists(Path.Combine(dir, "savedata.bin")));
 		Assert.Equal(350, Save.GetGamePoint("Point"));
 		Assert.NotNull(Save.GetGamePointObj("Book"));
-		Assert.Equal("Buy", scene.appearChara.GetComponents<AudioSource>().Last().clip.name);
+		AudioSource buySound = scene.appearChara.GetComponents<AudioSource>().Last();
+		Assert.Equal("Buy", buySound.clip.name);
 		Host.Frame();
 		Assert.Equal("SHOP", scene.navigationTitle.text);
 		Assert.NotNull(Row("Book(GET)"));
 		Assert.Equal("3(LACK)", Field(Row("Partner"), "Price2").text);
+		Host.Run(0.5f);
+		Assert.False(buySound);
 	}
 
 	[Fact]
