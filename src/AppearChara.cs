@@ -673,7 +673,7 @@ public class AppearChara : MonoBehaviour {
 
             obj.transform.localPosition = parameter2;
             obj.GetComponent<Rigidbody2D>().velocity = parameter.normalized * power;
-            obj.transform.localRotation.Set(0f, 0f, Random.Range(0f, 360f), 0f);
+            obj.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0f, 360f)));
 
             itemCount++;
         }
@@ -696,7 +696,7 @@ public class AppearChara : MonoBehaviour {
         }
 
         //ランダムの描画位置を決める
-        float random = Random.Range(0, totalRarity - 1);
+        float random = Random.Range(0, totalRarity);
 
         //足し算をしていき、レアリティを確認する
         int index = 0;
@@ -731,7 +731,7 @@ public class AppearChara : MonoBehaviour {
             totalRarity += rarityLists[i];
         }
         //ランダムの描画位置を決める
-        float random = Random.Range(0, totalRarity - 1);
+        float random = Random.Range(0, totalRarity);
 
         //足し算をしていき、レアリティを確認する
         int index = 0;
@@ -883,11 +883,12 @@ public class AppearChara : MonoBehaviour {
                 for (int i = 0; i < itemMax; i++) {
                     if (this.itemCount < this.itemMax) {
                         GameObject charaPrefab = null;
+                        int replaceScore = -1;
 
                         if (itemCount % 10 == 9 && extraPrefabs.Count >0) {
                             int index = SelectExtraFromRarity(extraPrefabs, extraPrefabsInfo, type);
                             charaPrefab = extraPrefabs[index];
-                            pointTotal += (uint)extraPrefabsInfo[index].gettingPrice;
+                            replaceScore = extraPrefabsInfo[index].gettingPrice;
                         } else if(type == CurrencyType.Yen) {
                             charaPrefab = this.SelectFromRarity(yenPrefabs, type);
                         } else if (type == CurrencyType.Dollar) {
@@ -902,7 +903,7 @@ public class AppearChara : MonoBehaviour {
                         if (Random.Range(0, 100) > 80) {
                             rate = 2f;
                         }
-                        pointTotal += (uint)((chara.GetScore() * rate) * SingletonMonoBehaviour<WaterGameSystemData>.Instance.baseScoreRate);
+                        pointTotal += (uint)(((replaceScore >= 0 ? replaceScore : chara.GetScore()) * rate) * SingletonMonoBehaviour<WaterGameSystemData>.Instance.baseScoreRate);
 
                         if (chara.GetCharacterType().Length > 0) {
                             SingletonMonoBehaviour<WaterGameSystemData>.Instance.GetTmpGamePoint(chara.GetCharacterType()).pointNum += (int)(1f * rate);

@@ -50,7 +50,7 @@ public class Score : MonoBehaviour
 			score = next_score;
 		}
 
-		next_score = score + (uint)add;
+		next_score = (score + add) <= scoreMax ? (uint)(score + add) : scoreMax;
 		// Start of the animation; SetIncrementScore adds the tweened value to this.
 		baseScore = (uint)score;
 		addScore = add;

@@ -121,6 +121,8 @@ public class ShopConfirmationViewController : ViewController {
 			if (param.prefabName != string.Empty) {
 				SingletonMonoBehaviour<WaterGameSystemData>.Instance.saveData.AddGamePoint(param.elementID, 0, SingletonMonoBehaviour<WaterGameSystemData>.Instance.gamePointData.GetPriorityFromType(param.elementID));
 			}
+			// The save above ran before the payment; this one keeps it.
+			SingletonMonoBehaviour<WaterGameSystemData>.Instance.RequestSave(null);
 
 			shopItemTable.FlushTable();
 			appearChara.FlushButtonState();

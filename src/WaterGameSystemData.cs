@@ -147,9 +147,14 @@ public class WaterGameSystemData : SingletonMonoBehaviour<WaterGameSystemData>
     {
         if (!saveDataManager.IsLoading())
         {
-            // The callback parameter is not passed on; OnCompleteLoad replaces saveData with
-            // whatever the load returns.
-            StartCoroutine(saveDataManager.Load<WaterGameData>(saveDataFileName, OnCompleteLoad));
+            // The callback learns whether a saved file was loaded.
+            StartCoroutine(saveDataManager.Load<WaterGameData>(saveDataFileName, data => {
+                OnCompleteLoad(data);
+                if (callback != null)
+                {
+                    callback(data != null);
+                }
+            }));
         }
     }
 
@@ -159,7 +164,11 @@ public class WaterGameSystemData : SingletonMonoBehaviour<WaterGameSystemData>
     /// <param name="data">Data.</param>
     public void OnCompleteLoad(WaterGameData data)
     {
-        saveData = data;
+        // Without a saved file, the data in use stays, as in Awake.
+        if (data != null)
+        {
+            saveData = data;
+        }
     }
 
     /// <summary>

@@ -114,6 +114,9 @@ public class ShopTests : GameTest
 		Assert.Equal("3(LACK)", Field(Row("Partner"), "Price2").text);
 		Host.Run(0.5f);
 		Assert.False(buySound);
+		WaterGameData saved = Sys.saveDataManager.Load<WaterGameData>(Sys.saveDataFileName);
+		Assert.Equal(350, saved.GetGamePoint("Point"));
+		Assert.NotNull(saved.GetGamePointObj("Book"));
 	}
 
 	[Fact]
