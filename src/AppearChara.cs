@@ -146,7 +146,7 @@ public class AppearChara : MonoBehaviour {
 
         //フェードイン用オブジェクトの生成
         Instantiate(m_fadeManager);
-        versionText.text = "Ver " + Application.version.ToString();
+        versionText.text = "Ver " + Application.version;
     }
 
     // Use this for initialization
@@ -897,7 +897,7 @@ public class AppearChara : MonoBehaviour {
                             charaPrefab = this.SelectFromRarity(euroPrefabs, type);
                         }
 
-                        CharacterParameter chara = charaPrefab.gameObject.GetComponent<CharacterParameter>();
+                        CharacterParameter chara = charaPrefab.GetComponent<CharacterParameter>();
 
                         float rate = 1f;
                         if (Random.Range(0, 100) > 80) {
@@ -906,7 +906,7 @@ public class AppearChara : MonoBehaviour {
                         pointTotal += (uint)(((replaceScore >= 0 ? replaceScore : chara.GetScore()) * rate) * SingletonMonoBehaviour<WaterGameSystemData>.Instance.baseScoreRate);
 
                         if (chara.GetCharacterType().Length > 0) {
-                            SingletonMonoBehaviour<WaterGameSystemData>.Instance.GetTmpGamePoint(chara.GetCharacterType()).pointNum += (int)(1f * rate);
+                            SingletonMonoBehaviour<WaterGameSystemData>.Instance.GetTmpGamePoint(chara.GetCharacterType()).pointNum += (int)rate;
                         }
 
                         this.itemCount++;

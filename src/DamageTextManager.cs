@@ -53,7 +53,7 @@ public class DamageTextManager : ViewController
         }
         else
         {
-            int first = (int)(number / 100);
+            int first = number / 100;
             int second = number % 100;
 
             if (first > 0)
@@ -76,7 +76,7 @@ public class DamageTextManager : ViewController
         }
         else
         {
-            int first = (int)(number / 100);
+            int first = number / 100;
             int second = number % 100;
 
             if (first > 0)
@@ -98,7 +98,7 @@ public class DamageTextManager : ViewController
 	/// </summary>
 	private void Show(GameObject baseObj, Vector3 pos, string text)
 	{
-		GameObject obj = Object.Instantiate(baseObj) as GameObject;
+		GameObject obj = Object.Instantiate(baseObj);
 
 		obj.transform.SetParent(this.parentCanvas.transform);
 		obj.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);

@@ -45,7 +45,7 @@ public class Fountain : MonoBehaviour
 			if (param.GetCharacterType().Length > 0)
 			{
 				// The tally is truncated to int: pointRate 2.0 adds 2, 1.5 adds 1.
-				WaterGameSystemData.Instance.GetTmpGamePoint(param.GetCharacterType()).pointNum += (int)(1 * this.pointRate);
+				WaterGameSystemData.Instance.GetTmpGamePoint(param.GetCharacterType()).pointNum += (int)this.pointRate;
 				// Example: score 100, pointRate 2, baseScoreRate 1.5 gives 300.
 				addScore = param.GetScore() * this.pointRate * WaterGameSystemData.Instance.baseScoreRate;
 				score.AddScore((int)addScore);
@@ -89,7 +89,7 @@ public class Fountain : MonoBehaviour
             }
 
 			//表示位置の調整
-			Vector3 point1 = (this.transform.position - col.gameObject.GetComponent<Transform>().position) * 0.24f + col.gameObject.GetComponent<Transform>().position;
+			Vector3 point1 = (this.transform.position - col.transform.position) * 0.24f + col.transform.position;
 			// The popup sits 24 percent of the way from the item toward the fountain.
 			Vector3 screenPoint = Camera.main.WorldToScreenPoint(point1);
 			// Any rate above 1 shows the x2 popup, whatever the actual multiplier.

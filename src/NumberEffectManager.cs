@@ -25,7 +25,7 @@ public class NumberEffectManager : MonoBehaviour
 		if(null==numobj)
 		{
 
-			numobj = Instantiate(m_numberEffectPrefab, position, Quaternion.identity) as NumberEffectControl;
+			numobj = Instantiate(m_numberEffectPrefab, position, Quaternion.identity);
 			m_aList.Add(numobj);
 		}
 

@@ -35,15 +35,15 @@ public class ResultListController : MonoBehaviour {
 
 		// Any other currency type matches no branch and leaves the cloned row's text as the
 		// template's text.
-		if ((int)SingletonMonoBehaviour<WaterGameSystemData>.Instance.currencyType == 0){	
+		if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.currencyType == CurrencyType.Yen){	
 			ext.GetComponent<Text>().text = displayScore + " ￥" + score.ToString();
 		} else if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.currencyType == CurrencyType.Dollar){
-			uint scoreDollar = (uint)(score / 100);
-			uint scoreCent = (uint)(score % 100);
+			uint scoreDollar = score / 100;
+			uint scoreCent = score % 100;
 			ext.GetComponent<Text>().text = displayScore + " ＄" + scoreDollar.ToString() + "." + scoreCent.ToString("D2");
 		} else if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.currencyType == CurrencyType.Euro){
-			uint scoreEuro = (uint)(score / 100);
-			uint scoreCent = (uint)(score % 100);
+			uint scoreEuro = score / 100;
+			uint scoreCent = score % 100;
 			ext.GetComponent<Text>().text = displayScore + " €" + scoreEuro.ToString() + "." + scoreCent.ToString("D2");
 		}
 		ext.GetComponent<BitmapFontScaler>().UpdateScale();
@@ -68,7 +68,7 @@ public class ResultListController : MonoBehaviour {
 	public GameObject AddPointText (Color color)
 	{
 		// Each clone is tracked so DeletePointTextAll can remove every row it created.
-		GameObject t = (GameObject)Instantiate(textBase);
+		GameObject t = Instantiate(textBase);
 		t.transform.SetParent(this.transform);
 		t.transform.localPosition = Vector3.zero;
 		t.transform.localScale = Vector3.one;

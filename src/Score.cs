@@ -52,7 +52,7 @@ public class Score : MonoBehaviour
 
 		next_score = (score + add) <= scoreMax ? (uint)(score + add) : scoreMax;
 		// Start of the animation; SetIncrementScore adds the tweened value to this.
-		baseScore = (uint)score;
+		baseScore = score;
 		addScore = add;
 
 		//iTween処理

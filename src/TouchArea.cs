@@ -26,11 +26,11 @@ public class TouchArea : MonoBehaviour
 
 			if(touch.phase == TouchPhase.Began)
 			{
-				Vector2 point = (Vector2)Camera.main.ScreenToWorldPoint(touch.position);
+				Vector2 point = Camera.main.ScreenToWorldPoint(touch.position);
 				Collider2D hit = Physics2D.OverlapPoint (point, layerMask);
 				if(hit)
 				{
-					Vector3 point1 = (Vector3)point;
+					Vector3 point1 = point;
 					// The target keeps the touch x but takes this object's y, on z 0.
 					point1.y = this.gameObject.transform.position.y;
 					point1.z = 0;
@@ -52,10 +52,10 @@ public class TouchArea : MonoBehaviour
 			if(Input.GetMouseButtonDown(0))
 			{
 				Vector3 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-				Collider2D hit = Physics2D.OverlapPoint ((Vector2)point, layerMask);
+				Collider2D hit = Physics2D.OverlapPoint (point, layerMask);
 				if(hit)
 				{
-					Vector3 point1 = (Vector3)point;
+					Vector3 point1 = point;
 					point1.y = this.gameObject.transform.position.y;
 					point1.z = 0;
 					waterShooterObject.ShootWaterFlow(point1);

@@ -11,7 +11,7 @@ public class makebox : MonoBehaviour
 				// on z = 0.
 				for (int y=0;y<5;y++) {
 						for (int x=0;x<5;x++) {
-								Transform box = Instantiate (cube, new Vector3 (x, y, 0.0f), Quaternion.identity)as Transform;
+								Instantiate (cube, new Vector3 (x, y, 0.0f), Quaternion.identity);
 
 						}
 		
