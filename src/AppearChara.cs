@@ -501,7 +501,7 @@ public class AppearChara : MonoBehaviour {
                     uint pt = score.GetScore() / rate;
                     if (pt < 10) {
                         pt = 10;
-                    } else if(pt > 2147483647) {
+                    } else if(pt > int.MaxValue) {
                         pt = 2000000000;
                     }
 
@@ -522,8 +522,7 @@ public class AppearChara : MonoBehaviour {
                         StartCoroutine(RequestTutorial3());
                     }
 
-                    AndroidActivityIndicatorStyle style = AndroidActivityIndicatorStyle.Large;
-                    Handheld.SetActivityIndicatorStyle(style);
+                    Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Large);
                     Handheld.StartActivityIndicator();
                     SingletonMonoBehaviour<ScreenCover>.Instance.Cover(true);
                     // The screen stays covered with the activity indicator until the save callback
@@ -681,7 +680,6 @@ public class AppearChara : MonoBehaviour {
 
     //通貨のレア度で抽選。
     public GameObject SelectFromRarity(GameObject[] charaPrefab, CurrencyType type) {
-        GameObject result = null;
         float[] rarityLists = new float[charaPrefab.Length];
         float totalRarity = 0;
 
@@ -710,8 +708,7 @@ public class AppearChara : MonoBehaviour {
             }
         }
 
-        result = charaPrefab[index];
-        return result;
+        return charaPrefab[index];
     }
     /// <summary>
     /// This returns an index instead of a prefab, so the caller can read the matching entry of
@@ -787,13 +784,7 @@ public class AppearChara : MonoBehaviour {
 
     //生成オブジェクトがすべて削除されているか。
     public bool IsAllClear() {
-        bool clear = false;
-
-        if (itemCount == 0) {
-            clear = true;
-        }
-
-        return clear;
+        return itemCount == 0;
     }
 
     public void OnRetryButton() {
@@ -929,7 +920,7 @@ public class AppearChara : MonoBehaviour {
                 uint pt = pointTotal / rateTottal;
                 if (pt < 10) {
                     pt = 10;
-                } else if (pt > 2147483647) {
+                } else if (pt > int.MaxValue) {
                     pt = 2000000000;
                 }
 

@@ -101,12 +101,12 @@ public class DamageTextManager : ViewController
 		GameObject obj = Object.Instantiate(baseObj);
 
 		obj.transform.SetParent(this.parentCanvas.transform);
-		obj.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+		obj.transform.localPosition = Vector3.zero;
 		// This world-space position overrides the localPosition reset above.
 		obj.transform.position = pos;
 		// SetParent keeps the world transform, so scale is reset to 1 in local space under the
 		// canvas.
-		obj.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+		obj.transform.localScale = Vector3.one;
 		obj.SetActive(true);
 		// 値をセットする
 		obj.GetComponent<Text>().text = text;

@@ -111,8 +111,7 @@ public class FountainManager : MonoBehaviour
 
 	public void DestroyChildren(Transform fountain)
 	{
-		int count = 0;
-		count = fountain.childCount;
+		int count = fountain.childCount;
 
 		// Destroy is deferred to frame end, so childCount and the GetChild indices stay valid
 		// through this loop.

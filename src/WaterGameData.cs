@@ -101,13 +101,11 @@ public class WaterGameData
 
         if (param == null)
         {
-            CurrencyParameter param2 = new CurrencyParameter();
-            param2.type = type;
-            param2.total = 0;
-            param2.best = 0;
-            currencyList.Add(param2);
-
-            param = param2;
+            param = new CurrencyParameter();
+            param.type = type;
+            param.total = 0;
+            param.best = 0;
+            currencyList.Add(param);
         }
 
         return param;
@@ -194,10 +192,9 @@ public class WaterGameData
     /// </summary>
     public void Sort()
     {
-        ParamCompare p = new ParamCompare();
         // List.Sort is not stable, so points with equal sortPriority may change relative order
         // between sorts.
-        pointList.Sort(p);
+        pointList.Sort(new ParamCompare());
     }
 
     public class ParamCompare : IComparer<WaterGamePoint>
@@ -285,24 +282,24 @@ public class WaterGameData
 
         if (param == null)
         {
-            WaterGameOpenElement param2 = new WaterGameOpenElement();
-            param2.elementID = data.elementID;
+            param = new WaterGameOpenElement();
+            param.elementID = data.elementID;
 
             // The display name is fixed from the device language at the moment of opening and is
             // not refreshed if the language changes later.
             if (Application.systemLanguage == SystemLanguage.Japanese)
             {
-                param2.elementName = data.nameJpn;
+                param.elementName = data.nameJpn;
             }
             else
             {
-                param2.elementName = data.nameEng;
+                param.elementName = data.nameEng;
             }
 
-            param2.count = 1;
-            param2.addEffect = data.addEffect;
-            param2.addEffectParam = data.addEffectParam;
-            openElementList.Add(param2);
+            param.count = 1;
+            param.addEffect = data.addEffect;
+            param.addEffectParam = data.addEffectParam;
+            openElementList.Add(param);
         }
         else
         {

@@ -204,13 +204,13 @@ public class WaterGameSystemData : SingletonMonoBehaviour<WaterGameSystemData>
             saveData.currencyList.Add(param);
         }
 
-        WaterGamePoint param2 = new WaterGamePoint();
+        WaterGamePoint point = new WaterGamePoint();
         // Assumes gamePointData.list has at least one entry; the first type becomes the starting
         // point.
-        param2.pointName = gamePointData.list[0].type;
-        param2.pointNum = 0;
+        point.pointName = gamePointData.list[0].type;
+        point.pointNum = 0;
 
-        saveData.pointList.Add(param2);
+        saveData.pointList.Add(point);
 
 
         // Only the open elements are cleared, so exactly one default currency item is open after
@@ -236,8 +236,7 @@ public class WaterGameSystemData : SingletonMonoBehaviour<WaterGameSystemData>
     {
         for (int i = 0; i < 3; i++)
         {
-            CurrencyType ct = (CurrencyType)i;
-            CurrencyParameter param = saveData.GetCurrency(ct);
+            saveData.GetCurrency((CurrencyType)i);
         }
     }
 
@@ -311,8 +310,7 @@ public class WaterGameSystemData : SingletonMonoBehaviour<WaterGameSystemData>
         // The "Point" entry is recreated right after clearing so it always exists during a game,
         // with the priority from gamePointData.
         tmpGamePoint.Clear();
-        WaterGamePoint param = GetTmpGamePoint("Point");
-        param.pointNum = 0;
+        GetTmpGamePoint("Point").pointNum = 0;
     }
 
     /// <summary>
@@ -335,13 +333,11 @@ public class WaterGameSystemData : SingletonMonoBehaviour<WaterGameSystemData>
 
         if (param == null)
         {
-            WaterGamePoint param2 = new WaterGamePoint();
-            param2.pointName = name;
-            param2.pointNum = 0;
-            param2.sortPriority = gamePointData.GetPriorityFromType(name);
-            tmpGamePoint.Add(param2);
-
-            param = param2;
+            param = new WaterGamePoint();
+            param.pointName = name;
+            param.pointNum = 0;
+            param.sortPriority = gamePointData.GetPriorityFromType(name);
+            tmpGamePoint.Add(param);
         }
 
         return param;
@@ -365,8 +361,7 @@ public class WaterGameSystemData : SingletonMonoBehaviour<WaterGameSystemData>
     /// </summary>
     public void SortTmpGamePoint()
     {
-        WaterGameData.ParamCompare p = new WaterGameData.ParamCompare();
-        tmpGamePoint.Sort(p);
+        tmpGamePoint.Sort(new WaterGameData.ParamCompare());
     }
 
     /// <summary>
