@@ -259,8 +259,8 @@ public class AppearChara : MonoBehaviour {
         extraPrefabs.Clear();
         extraPrefabsInfo.Clear();
 
-        foreach (WaterGameOpenElement opn in SingletonMonoBehaviour<WaterGameSystemData>.Instance.saveData.openElementList) {
-            ShopItemData.Param param = SingletonMonoBehaviour<WaterGameSystemData>.Instance.shopItemData.GetParamFromType(opn.elementID);
+        foreach (WaterGameOpenElement element in SingletonMonoBehaviour<WaterGameSystemData>.Instance.saveData.openElementList) {
+            ShopItemData.Param param = SingletonMonoBehaviour<WaterGameSystemData>.Instance.shopItemData.GetParamFromType(element.elementID);
 
             // Only open elements with a prefab name become extra items, which keeps extraPrefabs
             // and extraPrefabsInfo aligned index for index.
@@ -646,13 +646,13 @@ public class AppearChara : MonoBehaviour {
             float width = 2f;
             float height = 0;
             //ノーマルコイン以外を引くか判定するフラグ
-            int bigCharaFlg = -1;
+            int replaceScore = -1;
 
             //10番目の出現オブジェクトは拡張アイテムを出させる。
             if (itemCount % 10 == 9 && extraPrefabs.Count > 0) {
                 int index = SelectExtraFromRarity(extraPrefabs, extraPrefabsInfo, SingletonMonoBehaviour<WaterGameSystemData>.Instance.currencyType);
                 charaPrefab = extraPrefabs[index];
-                bigCharaFlg = extraPrefabsInfo[index].gettingPrice;
+                replaceScore = extraPrefabsInfo[index].gettingPrice;
                 height = -1f;
             } else if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.currencyType == CurrencyType.Yen) {
                 charaPrefab = SelectFromRarity(yenPrefabs, SingletonMonoBehaviour<WaterGameSystemData>.Instance.currencyType);
@@ -663,15 +663,15 @@ public class AppearChara : MonoBehaviour {
             }
 
 
-            obj = CreateCharacter(charaPrefab, bigCharaFlg);
+            obj = CreateCharacter(charaPrefab, replaceScore);
 
-            Vector2 parameter = new Vector2(Random.Range(-1.0f, 1.0f), Random.Range(-1.0f, 1.0f));
+            Vector2 direction = new Vector2(Random.Range(-1.0f, 1.0f), Random.Range(-1.0f, 1.0f));
             // Spawn x is random within ±width (±2) at the fixed height, and the start velocity is
             // a random direction scaled to length power.
-            Vector2 parameter2 = new Vector2(Random.Range(-width, width), height);
+            Vector2 position = new Vector2(Random.Range(-width, width), height);
 
-            obj.transform.localPosition = parameter2;
-            obj.GetComponent<Rigidbody2D>().velocity = parameter.normalized * power;
+            obj.transform.localPosition = position;
+            obj.GetComponent<Rigidbody2D>().velocity = direction.normalized * power;
             obj.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0f, 360f)));
 
             itemCount++;
@@ -698,13 +698,13 @@ public class AppearChara : MonoBehaviour {
 
         //足し算をしていき、レアリティを確認する
         int index = 0;
-        float sumLength = 0; //レアリティの合計
+        float sumRarity = 0; //レアリティの合計
         for (int i = 0; i < charaPrefab.Length; i++) {
-            if (sumLength <= random && random < sumLength + rarityLists[i]) {
+            if (sumRarity <= random && random < sumRarity + rarityLists[i]) {
                 index = i;
                 break;
             } else {
-                sumLength += rarityLists[i];
+                sumRarity += rarityLists[i];
             }
         }
 
@@ -732,13 +732,13 @@ public class AppearChara : MonoBehaviour {
 
         //足し算をしていき、レアリティを確認する
         int index = 0;
-        float sumLength = 0; //レアリティの合計
+        float sumRarity = 0; //レアリティの合計
         for (int i = 0; i < charaPrefab.Count; i++) {
-            if (sumLength <= random && random < sumLength + rarityLists[i]) {
+            if (sumRarity <= random && random < sumRarity + rarityLists[i]) {
                 index = i;
                 break;
             } else {
-                sumLength += rarityLists[i];
+                sumRarity += rarityLists[i];
             }
         }
 
@@ -749,16 +749,16 @@ public class AppearChara : MonoBehaviour {
     /// The new instance is parented to this object, so cleanup and the off-screen check find it.
     /// </summary>
     public GameObject CreateCharacter(GameObject charaPrefab, int replaceScore = -1) {
-        GameObject tmp = Instantiate(charaPrefab);
-        tmp.transform.parent = transform;
-        tmp.transform.localPosition = Vector3.zero;
+        GameObject character = Instantiate(charaPrefab);
+        character.transform.parent = transform;
+        character.transform.localPosition = Vector3.zero;
 
         if (replaceScore >= 0) {
-            CharacterParameter chara = tmp.GetComponent<CharacterParameter>();
+            CharacterParameter chara = character.GetComponent<CharacterParameter>();
             chara.SetScore(replaceScore);
         }
 
-        return tmp;
+        return character;
     }
 
     public void DecrementCharaCount() {
@@ -908,16 +908,16 @@ public class AppearChara : MonoBehaviour {
             }
 
                 // The same currency rates as at game over are used here.
-                uint rateTottal = 1000;
+                uint rateTotal = 1000;
                 if (type == CurrencyType.Yen) {
-                    rateTottal = 1030;
+                    rateTotal = 1030;
                 } else if (type == CurrencyType.Dollar) {
-                    rateTottal = 950;
+                    rateTotal = 950;
                 } else if (type == CurrencyType.Euro) {
-                    rateTottal = 1060;
+                    rateTotal = 1060;
                 }
 
-                uint pt = pointTotal / rateTottal;
+                uint pt = pointTotal / rateTotal;
                 if (pt < 10) {
                     pt = 10;
                 } else if (pt > int.MaxValue) {

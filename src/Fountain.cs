@@ -89,9 +89,9 @@ public class Fountain : MonoBehaviour
             }
 
 			//表示位置の調整
-			Vector3 point1 = (this.transform.position - col.transform.position) * 0.24f + col.transform.position;
+			Vector3 popupPoint = (this.transform.position - col.transform.position) * 0.24f + col.transform.position;
 			// The popup sits 24 percent of the way from the item toward the fountain.
-			Vector3 screenPoint = Camera.main.WorldToScreenPoint(point1);
+			Vector3 screenPoint = Camera.main.WorldToScreenPoint(popupPoint);
 			// Any rate above 1 shows the x2 popup, whatever the actual multiplier.
 			if (this.pointRate > 1.0f)
 			{

@@ -35,22 +35,22 @@ public class FountainManager : MonoBehaviour
 	{
 		// Both bounds are inclusive: levelMin 3 and levelMax 5 match levels 3, 4 and 5.
 		List<FountainLayoutData.Param> paramList = this.fountainLayout.list.FindAll(obj => obj.levelMin <= level && obj.levelMax >= level);
-		FountainLayoutData.Param fountainList = null;
+		FountainLayoutData.Param selectedParam = null;
 
 		//マッチ無しで初期配置
 		if (paramList.Count == 0) 
 		{
-			fountainList = this.initParam;
+			selectedParam = this.initParam;
 		}
 		else
 		{
 			//条件があえば、ランダム取得
-			fountainList = SelectLayout(paramList);
+			selectedParam = SelectLayout(paramList);
 		}
 
-		currentParam = fountainList;
+		currentParam = selectedParam;
 
-		foreach(FountainLayoutData.Param.Layout layout in fountainList.list)
+		foreach(FountainLayoutData.Param.Layout layout in selectedParam.list)
 		{
 			Transform hitTransform = this.SearchChild(layout.objectName);
 			if (hitTransform != null)

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class NumberEffectManager : MonoBehaviour 
 {
 	public NumberEffectControl m_numberEffectPrefab;
-	List<NumberEffectControl> m_aList = new List<NumberEffectControl>();	
+	List<NumberEffectControl> m_effectList = new List<NumberEffectControl>();	
 	// Use this for initialization
 	void Start () 
 	{
@@ -14,19 +14,19 @@ public class NumberEffectManager : MonoBehaviour
 	{
 		// Reuse the first pooled effect that is not drawing; a new one is created and pooled only
 		// when every existing effect is busy.
-		NumberEffectControl numobj= m_aList.Find(x => x.m_isEnableDraw == false);
+		NumberEffectControl numobj= m_effectList.Find(x => x.m_isEnableDraw == false);
 
 
 		// StartEffect always gets y forced to 1.0, while a newly created object spawns at the
 		// caller's original y.
-		Vector3 position1=position;
+		Vector3 effectPosition=position;
 
-		position1.y=1.0f;
+		effectPosition.y=1.0f;
 		if(null==numobj)
 		{
 
 			numobj = Instantiate(m_numberEffectPrefab, position, Quaternion.identity);
-			m_aList.Add(numobj);
+			m_effectList.Add(numobj);
 		}
 
 		if(null==numobj)
@@ -35,7 +35,7 @@ public class NumberEffectManager : MonoBehaviour
 			return;
 		}
 
-		numobj.StartEffect(str, position1);
+		numobj.StartEffect(str, effectPosition);
 	}
 
 	

@@ -95,7 +95,7 @@ public class PoiCharaMonoBehaviour : PoiMonoBehaviour {
 	/// </summary>
 	public void AddMotionFunc(string motionName, string funcName,float time=1000)
 	{
-		AnimationClip clip = System.Array.Find(anim.runtimeAnimatorController.animationClips, (AnimationClip) => AnimationClip.name.Equals(motionName));
+		AnimationClip clip = System.Array.Find(anim.runtimeAnimatorController.animationClips, animClip => animClip.name.Equals(motionName));
 		if(clip)
 		{
 			AnimationEvent e = new AnimationEvent();

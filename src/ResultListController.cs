@@ -30,23 +30,23 @@ public class ResultListController : MonoBehaviour {
 	{
 		Color c = new Color(0.0f, 1.0f, 0.4f);		// スコアの色
 
-		GameObject ext = AddPointText(c);
+		GameObject row = AddPointText(c);
 		string displayScore = SingletonMonoBehaviour<WaterGameSystemData>.Instance.gameTextData.GetText("THROW");
 
 		// Any other currency type matches no branch and leaves the cloned row's text as the
 		// template's text.
 		if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.currencyType == CurrencyType.Yen){	
-			ext.GetComponent<Text>().text = displayScore + " ￥" + score.ToString();
+			row.GetComponent<Text>().text = displayScore + " ￥" + score.ToString();
 		} else if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.currencyType == CurrencyType.Dollar){
 			uint scoreDollar = score / 100;
 			uint scoreCent = score % 100;
-			ext.GetComponent<Text>().text = displayScore + " ＄" + scoreDollar.ToString() + "." + scoreCent.ToString("D2");
+			row.GetComponent<Text>().text = displayScore + " ＄" + scoreDollar.ToString() + "." + scoreCent.ToString("D2");
 		} else if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.currencyType == CurrencyType.Euro){
 			uint scoreEuro = score / 100;
 			uint scoreCent = score % 100;
-			ext.GetComponent<Text>().text = displayScore + " €" + scoreEuro.ToString() + "." + scoreCent.ToString("D2");
+			row.GetComponent<Text>().text = displayScore + " €" + scoreEuro.ToString() + "." + scoreCent.ToString("D2");
 		}
-		ext.GetComponent<BitmapFontScaler>().UpdateScale();
+		row.GetComponent<BitmapFontScaler>().UpdateScale();
 	}
 
 	public void CreateResultTextAll ()
@@ -56,11 +56,11 @@ public class ResultListController : MonoBehaviour {
 		foreach (WaterGamePoint tmpGamePoint in SingletonMonoBehaviour<WaterGameSystemData>.Instance.tmpGamePoint) {
 			int nowPointNum = SingletonMonoBehaviour<WaterGameSystemData>.Instance.saveData.GetGamePoint(tmpGamePoint.pointName);
 			Color c = new Color(1.0f, 1.0f, 1.0f);		//白色
-			GameObject ext = AddPointText(c);
+			GameObject row = AddPointText(c);
 			// Shows the total after this round; the saved value is only read here, not changed.
 			int afterPointNum = nowPointNum + tmpGamePoint.pointNum;
-			ext.GetComponent<Text>().text = gamePointData.GetPointNameFromType(tmpGamePoint.pointName)+": "+ afterPointNum.ToString() + " (+" + tmpGamePoint.pointNum.ToString() + ")";
-			ext.GetComponent<BitmapFontScaler>().UpdateScale();
+			row.GetComponent<Text>().text = gamePointData.GetPointNameFromType(tmpGamePoint.pointName)+": "+ afterPointNum.ToString() + " (+" + tmpGamePoint.pointNum.ToString() + ")";
+			row.GetComponent<BitmapFontScaler>().UpdateScale();
 		}
 	}
 
@@ -68,14 +68,14 @@ public class ResultListController : MonoBehaviour {
 	public GameObject AddPointText (Color color)
 	{
 		// Each clone is tracked so DeletePointTextAll can remove every row it created.
-		GameObject t = Instantiate(textBase);
-		t.transform.SetParent(this.transform);
-		t.transform.localPosition = Vector3.zero;
-		t.transform.localScale = Vector3.one;
-		t.SetActive(true);
-		t.GetComponent<Text>().color = color;
-		resultLabelList.Add(t);
-		return t;
+		GameObject row = Instantiate(textBase);
+		row.transform.SetParent(this.transform);
+		row.transform.localPosition = Vector3.zero;
+		row.transform.localScale = Vector3.one;
+		row.SetActive(true);
+		row.GetComponent<Text>().color = color;
+		resultLabelList.Add(row);
+		return row;
 	}
 
 	// テキストを格納したタグを全て削除する。

@@ -30,11 +30,11 @@ public class TouchArea : MonoBehaviour
 				Collider2D hit = Physics2D.OverlapPoint (point, layerMask);
 				if(hit)
 				{
-					Vector3 point1 = point;
+					Vector3 target = point;
 					// The target keeps the touch x but takes this object's y, on z 0.
-					point1.y = this.gameObject.transform.position.y;
-					point1.z = 0;
-					waterShooterObject.ShootWaterFlow(point1);
+					target.y = this.gameObject.transform.position.y;
+					target.z = 0;
+					waterShooterObject.ShootWaterFlow(target);
 				}
 			}
 			else if(touch.phase == TouchPhase.Moved)
@@ -55,10 +55,10 @@ public class TouchArea : MonoBehaviour
 				Collider2D hit = Physics2D.OverlapPoint (point, layerMask);
 				if(hit)
 				{
-					Vector3 point1 = point;
-					point1.y = this.gameObject.transform.position.y;
-					point1.z = 0;
-					waterShooterObject.ShootWaterFlow(point1);
+					Vector3 target = point;
+					target.y = this.gameObject.transform.position.y;
+					target.z = 0;
+					waterShooterObject.ShootWaterFlow(target);
 				}
 			}
 		}

@@ -125,11 +125,11 @@ public class WaterGameSystemData : SingletonMonoBehaviour<WaterGameSystemData>
         // Defaults are built first, then replaced wholesale if a saved file loads; a null result
         // keeps the defaults.
         InitializeSaveData();
-        WaterGameData sys = saveDataManager.Load<WaterGameData>(saveDataFileName);
+        WaterGameData loaded = saveDataManager.Load<WaterGameData>(saveDataFileName);
 
-        if (sys != null)
+        if (loaded != null)
         {
-            saveData = sys;
+            saveData = loaded;
         }
 
         // Runs after loading so an older save lacking a currency type gets zero entries for types
@@ -418,20 +418,20 @@ public class WaterGameSystemData : SingletonMonoBehaviour<WaterGameSystemData>
     public bool CheckProgress()
     {
         // True when at least one achievement was reported; results of the reports are ignored.
-        bool iFlg = false;
+        bool reported = false;
         if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.saveData.GetOpenElement("PowerD") != null)
         {
             Social.ReportProgress("ACHIEVEMENT_ID_POWERD", 100.0f, (success) =>
             {
             });
-            iFlg = true;
+            reported = true;
         }
         if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.saveData.GetOpenElement("WorldPiece") != null)
         {
             Social.ReportProgress("ACHIEVEMENT_ID_WORLDPIECE", 100.0f, (success) =>
             {
             });
-            iFlg = true;
+            reported = true;
         }
 
         if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.saveData.GetGamePoint("Book") > 0)
@@ -439,50 +439,50 @@ public class WaterGameSystemData : SingletonMonoBehaviour<WaterGameSystemData>
             Social.ReportProgress("ACHIEVEMENT_ID_BOOK", 100.0f, (success) =>
             {
             });
-            iFlg = true;
+            reported = true;
         }
         if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.saveData.GetGamePoint("CarSports") > 0)
         {
             Social.ReportProgress("ACHIEVEMENT_ID_CARSPORTS", 100.0f, (success) =>
             {
             });
-            iFlg = true;
+            reported = true;
         }
         if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.saveData.GetGamePoint("Diamond") > 0)
         {
             Social.ReportProgress("ACHIEVEMENT_ID_DIAMOND", 100.0f, (success) =>
             {
             });
-            iFlg = true;
+            reported = true;
         }
         if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.saveData.GetGamePoint("Partner") > 0)
         {
             Social.ReportProgress("ACHIEVEMENT_ID_PARTNER", 100.0f, (success) =>
             {
             });
-            iFlg = true;
+            reported = true;
         }
         if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.saveData.GetGamePoint("Tank") > 0)
         {
             Social.ReportProgress("ACHIEVEMENT_ID_TANK", 100.0f, (success) =>
             {
             });
-            iFlg = true;
+            reported = true;
         }
         if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.saveData.GetGamePoint("SpaceShuttle") > 0)
         {
             Social.ReportProgress("ACHIEVEMENT_ID_SPACESHUTTLE", 100.0f, (success) =>
             {
             });
-            iFlg = true;
+            reported = true;
         }
         if (SingletonMonoBehaviour<WaterGameSystemData>.Instance.saveData.GetGamePoint("Earth") > 0)
         {
             Social.ReportProgress("ACHIEVEMENT_ID_EARTH", 100.0f, (success) =>
             {
             });
-            iFlg = true;
+            reported = true;
         }
-        return iFlg;
+        return reported;
     }
 }
